@@ -1,0 +1,36 @@
+using UnityEngine;
+using LitJson;
+
+public class GSFUObscuredPrefs : GSFUConfig 
+{
+	public delegate void OnLoadDataFailedHandler(string error);
+	public static event OnLoadDataFailedHandler onLoadDataFailed;
+
+	public delegate void OnLoadDataSucceededHandler();
+	public static event OnLoadDataSucceededHandler onLoadDataSucceeded;
+
+	public override void OnLoadDataSucceeded(JsonData[] data)
+	{
+		base.OnLoadDataSucceeded(data);
+
+		ObscuredPlayerPrefs.Save();
+		
+		if(onLoadDataSucceeded != null)
+		{
+			onLoadDataSucceeded();
+		}		
+	}
+
+	public override void OnLoadDataSucceeded(string key, string value)
+	{
+		if(key != string.Empty && value != string.Empty)
+		{
+			if(Debug.isDebugBuild)
+				Debug.Log("Setting Variable: " + key + " " + value);
+
+			bool encrypt = true;
+
+			ObscuredPlayerPrefs.SetString(key, value, encrypt);
+		}
+	}
+}

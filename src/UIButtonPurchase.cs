@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class UIButtonPurchase : MonoBehaviour 
+{
+	public IAPManagerProduct product;
+
+	void OnClick()
+	{
+		IAPManager.instance.PurchaseProduct(this.product);
+	}
+}

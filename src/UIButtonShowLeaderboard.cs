@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class UIButtonShowLeaderboard : MonoBehaviour
+{
+    void Start()
+    {
+		
+    }
+
+    void OnClick()
+    {
+		
+    }
+}
