@@ -17,7 +17,7 @@ public class AdManagerDebug : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
     {
-        if (option == AdManagerDebugOption.InterstitialShowCounter)
+        if (option == AdManagerDebugOption.interstitialCounter)
         {
             text.text = Manager<AdManager>.instance.interstitialCounter.ToString();
         }

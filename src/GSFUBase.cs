@@ -167,7 +167,7 @@ public class GSFUBase : MonoBehaviour
 
 	public string SetUrl(string key, string value)
 	{
-		return this.androidWebApp.SetDataUrl();
+		return this.androidWebApp.SetDataUrl() + "&key=" + WWW.EscapeURL(key) + "&value=" + WWW.EscapeURL(value);
 	}
 		
 	public void SaveData(string key, string value)

@@ -177,7 +177,7 @@ public class Level : MonoBehaviour {
 
     public int LastScore()
     {
-        return leaderboard.BestScore();
+        return leaderboard.LastScore();
     }
 
     public int BestScore()
