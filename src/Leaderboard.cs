@@ -223,8 +223,8 @@ public class Leaderboard : MonoBehaviour {
 		{
             // Starts at 0 and only larger values replace it, so with no scores, or only negative
             // ones, the best is 0. The prefs value is merged first so it counts.
-            _bestScore = 0;
             UpdateOldBestScore();
+            _bestScore = 0;
 
             List<int> scores = Scores();
 
