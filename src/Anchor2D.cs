@@ -12,6 +12,14 @@ public class Anchor2D : MonoBehaviour {
 		if (camera2D == null)
 			camera2D = FindObjectOfType<Camera2D> ();
 
-		transform.position = camera2D.GetPositionAtAnchor (anchor);
+		// The top and bottom anchors are the edges of the camera's view; others its centre.
+		Vector3 p = camera2D.transform.position;
+		float halfHeight = camera2D.GetHeight () / 2f;
+		if (anchor == Camera2D.Anchor.BottomCenter)
+			p.y -= halfHeight;
+		else if (anchor == Camera2D.Anchor.TopCenter)
+			p.y += halfHeight;
+
+		transform.position = new Vector3 (p.x, p.y, transform.position.z);
 	}
 }
