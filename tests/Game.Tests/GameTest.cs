@@ -14,7 +14,7 @@ using Xunit;
 
 public abstract class GameTest : IDisposable
 {
-	protected static readonly string rowsPath = Path.Combine(Path.GetTempPath(), "game-tests-rows.json");
+	protected static readonly string rowsPath = Path.Combine(Path.GetTempPath(), "game-tests-rows-" + Environment.ProcessId + ".json");
 	protected static readonly string serverUrl;
 	readonly TextWriter original = Console.Out;
 	protected readonly StringWriter console = new StringWriter();
@@ -23,7 +23,7 @@ public abstract class GameTest : IDisposable
 	{
 		WebApplication server = WebServices.Start(0, rowsPath);
 		serverUrl = Enumerable.First(server.Urls);
-		HttpClient.DefaultProxy = new WebProxy(serverUrl);
+		HttpClient.DefaultProxy = new WebProxy(serverUrl) { BypassProxyOnLocal = true };
 	}
 
 	protected GameTest()
