@@ -14,14 +14,21 @@ public static class ObscuredPlayerPrefs
 	const string Marker = "~";
 	const string CryptoKey = "ObscuredPlayerPrefs";
 
-	static string Obscure(string value)
+	/// <summary>
+	/// XOR with the key: the same call obscures and reveals.
+	/// </summary>
+	static byte[] Xor(byte[] bytes)
 	{
-		byte[] bytes = Encoding.UTF8.GetBytes(value);
 		for (int i = 0; i < bytes.Length; i++)
 		{
 			bytes[i] ^= (byte)CryptoKey[i % CryptoKey.Length];
 		}
-		return Marker + Convert.ToBase64String(bytes);
+		return bytes;
+	}
+
+	static string Obscure(string value)
+	{
+		return Marker + Convert.ToBase64String(Xor(Encoding.UTF8.GetBytes(value)));
 	}
 
 	static string Reveal(string stored)
@@ -31,12 +38,7 @@ public static class ObscuredPlayerPrefs
 			return stored;
 		}
 
-		byte[] bytes = Convert.FromBase64String(stored.Substring(Marker.Length));
-		for (int i = 0; i < bytes.Length; i++)
-		{
-			bytes[i] ^= (byte)CryptoKey[i % CryptoKey.Length];
-		}
-		return Encoding.UTF8.GetString(bytes);
+		return Encoding.UTF8.GetString(Xor(Convert.FromBase64String(stored.Substring(Marker.Length))));
 	}
 
 	/// <summary>
