@@ -122,7 +122,7 @@ public static class SceneBuilder
 		GameObject iap = Make("IAPManager", null);
 		IAPManager iapManager = iap.AddComponent<IAPManager>();
 		iapManager.licenseKey = "MIIBIjANBgkq-stand-in";
-		IAPManagerProduct removeAds = Make("RemoveAdsProduct", iap.transform).AddComponent<IAPManagerProduct>();
+		IAPManagerProduct removeAds = Make("RemoveAdsProduct", iap.transform).AddComponent<IAPManagerProductRemoveAds>();
 		removeAds.productId = "com.example.samplegame.removeads.nonconsumable";
 		removeAds.isNonConsumable = true;
 		IAPManagerProduct coins = Make("StarPackProduct", iap.transform).AddComponent<IAPManagerProduct>();
