@@ -278,6 +278,8 @@ public class Leaderboard : MonoBehaviour {
         // not with itself.
         int currentBestScore = BestScore();
         SaveScore(s);
+        sumOfAllScoresSession += s;
+        totalScoresSubmittedSession += 1;
 
         if (ordering == Ordering.LargerIsBetter)
         {
