@@ -313,25 +313,31 @@ public class PlayTests : GameTest
 		Assert.False(Shown("Review"));
 	}
 
-	/// <summary>Job 10: the purchase button gets an unpaid answer and grants nothing; owned non-consumables come back from inventory and restore.</summary>
+	/// <summary>Job 10: the purchase button gets an unpaid answer; an owned remove-ads product comes back from inventory and removes the banner and interstitials; restore grants owned products.</summary>
 	[Fact]
 	public void PurchasesAreUnpaidAndOwnedOnesComeBack()
 	{
 		Start();
 		Play("Classic");
 		Die();
-		Probe removeAds = Swap("RemoveAdsProduct"), pack = Swap("StarPackProduct");
-		Get<UIButtonPurchase>("RemoveAds").product = removeAds;
+		Probe pack = Swap("StarPackProduct");
 		Run("tap RemoveAds");
 		Assert.Contains("[Billing] purchase of " + RemoveAdsId + " not completed: unpaid", console.ToString());
-		Assert.Equal(0, removeAds.granted);
+		Assert.True(AdMob.isBannerVisible);
 		GoogleIAB.SetOwned(RemoveAdsId);
 		GoogleIAB.SetOwned(pack.productId);
 		Run("tap RemoveAds");
-		Assert.Equal(1, removeAds.granted);
+		Assert.False(AdMob.isBannerVisible);
 		Assert.Equal(0, pack.granted);
+		for (int round = 0; round < 2; round++)
+		{
+			Run("wait 5", "tap Retry", "wait 0.3", "tap Player");
+			Die();
+		}
+		Assert.False(AdMob.isBannerVisible);
+		Assert.Equal(3, AdManager.instance.interstitialCounter);
+		Assert.Equal(0, Count("[AdMob] interstitial shown"));
 		IAPManager.instance.RestoreCompletedTransactions();
-		Assert.Equal(2, removeAds.granted);
 		Assert.Equal(1, pack.granted);
 	}
 
@@ -360,13 +366,14 @@ public class PlayTests : GameTest
 		dash.decimalPlaces = 0;
 		Assert.Equal("1234", dash.formatScore(1234));
 		big.ordering = Leaderboard.Ordering.SmallerIsBetter;
-		big.SaveScore(5);
+		big.SaveScore(4);
 		big.SetScore(7);
 		big.SubmitScore();
 		Assert.False(big.isBestScore);
 		big.SetScore(3);
 		big.SubmitScore();
 		Assert.True(big.isBestScore);
+		Assert.Equal(5f, big.AverageSessionScore());
 	}
 
 	/// <summary>Rule: the single-mode version's best ("scoreManager.bestScore") joins the first mode's history only.</summary>
@@ -539,12 +546,13 @@ public class PlayTests : GameTest
 	public void BillingAnswersUnpaid()
 	{
 		Start();
-		Probe removeAds = Swap("RemoveAdsProduct"), pack = Swap("StarPackProduct");
+		Probe pack = Swap("StarPackProduct");
 		IAPManager.instance.PurchaseProduct(pack);
 		Assert.Contains("[Billing] purchase of com.example.samplegame.starpack not completed: unpaid", console.ToString());
 		Assert.Equal(1, Count("[Billing] inventory"));
-		IAPManager.instance.PurchaseProduct(removeAds);
+		IAPManager.instance.PurchaseProduct(Get<IAPManagerProduct>("RemoveAdsProduct"));
 		Assert.Equal(2, Count("[Billing] inventory"));
-		Assert.Equal(0, removeAds.granted + pack.granted);
+		Assert.Equal(0, pack.granted);
+		Assert.False(AdManager.instance.GetAdsRemoved());
 	}
 }
