@@ -65,6 +65,13 @@ public static class PlayGameServices
 		Debug.Log("[PlayGames] " + line);
 	}
 
+	// While signed out, prints what was not done and answers false.
+	static bool SignedIn(string notDone)
+	{
+		if (!signedIn) Log(notDone + ": not signed in");
+		return signedIn;
+	}
+
 	public static void init(string clientId, bool requestAppState, bool fetchMetadataAfterAuthentication, bool pauseWhileShowingViews)
 	{
 		Log("initialised");
@@ -97,9 +104,8 @@ public static class PlayGameServices
 
 	public static void submitScore(string leaderboardId, long score, string scoreTag)
 	{
-		if (!signedIn)
+		if (!SignedIn("score " + score + " for " + leaderboardId + " not sent"))
 		{
-			Log("score " + score + " for " + leaderboardId + " not sent: not signed in");
 			GPGManager.OnScoreFailed(leaderboardId, "not signed in");
 			return;
 		}
@@ -116,11 +122,7 @@ public static class PlayGameServices
 
 	public static void loadScoresForLeaderboard(string leaderboardId, GPGLeaderboardTimeScope timeScope, bool isSocial, bool personalWindow)
 	{
-		if (!signedIn)
-		{
-			Log("scores of " + leaderboardId + " not loaded: not signed in");
-			return;
-		}
+		if (!SignedIn("scores of " + leaderboardId + " not loaded")) return;
 		List<GPGScore> scores = new List<GPGScore>();
 		long best;
 		if (bestScores.TryGetValue(leaderboardId, out best))
@@ -139,11 +141,7 @@ public static class PlayGameServices
 
 	public static void unlockAchievement(string achievementId, bool showsCompletionNotification)
 	{
-		if (!signedIn)
-		{
-			Log("achievement " + achievementId + " not unlocked: not signed in");
-			return;
-		}
+		if (!SignedIn("achievement " + achievementId + " not unlocked")) return;
 		GPGAchievementMetadata a = Achievement(achievementId, 1);
 		bool newly = a.state != 0;
 		a.state = 0;
@@ -154,11 +152,7 @@ public static class PlayGameServices
 
 	public static void incrementAchievement(string achievementId, int numSteps)
 	{
-		if (!signedIn)
-		{
-			Log("achievement " + achievementId + " not incremented: not signed in");
-			return;
-		}
+		if (!SignedIn("achievement " + achievementId + " not incremented")) return;
 		GPGAchievementMetadata a = Achievement(achievementId, 1);
 		a.completedSteps += numSteps;
 		if (a.state == 2) a.state = 1;
@@ -167,11 +161,7 @@ public static class PlayGameServices
 
 	public static void revealAchievement(string achievementId)
 	{
-		if (!signedIn)
-		{
-			Log("achievement " + achievementId + " not revealed: not signed in");
-			return;
-		}
+		if (!SignedIn("achievement " + achievementId + " not revealed")) return;
 		GPGAchievementMetadata a = Achievement(achievementId, 2);
 		if (a.state == 2) a.state = 1;
 		Log("achievement revealed: " + achievementId);
@@ -190,20 +180,20 @@ public static class PlayGameServices
 
 	public static void showLeaderboard(string leaderboardId)
 	{
-		if (!signedIn) { Log("leaderboard " + leaderboardId + " not shown: not signed in"); return; }
+		if (!SignedIn("leaderboard " + leaderboardId + " not shown")) return;
 		long best;
 		Log("leaderboard " + leaderboardId + " shown" + (bestScores.TryGetValue(leaderboardId, out best) ? ", best " + best : ", no score"));
 	}
 
 	public static void showLeaderboards()
 	{
-		if (!signedIn) { Log("leaderboards not shown: not signed in"); return; }
+		if (!SignedIn("leaderboards not shown")) return;
 		Log("all leaderboards shown (" + bestScores.Count + " with a score)");
 	}
 
 	public static void showAchievements()
 	{
-		if (!signedIn) { Log("achievements not shown: not signed in"); return; }
+		if (!SignedIn("achievements not shown")) return;
 		int unlocked = 0;
 		foreach (GPGAchievementMetadata a in achievements.Values)
 			if (a.state == 0) unlocked++;
