@@ -24,11 +24,13 @@ public class GameServicesManager : Manager<GameServicesManager>
 	void OnEnable()
 	{	
 		GPGManager.authenticationSucceededEvent += AuthenticationSucceeded;
+		GPGManager.authenticationFailedEvent += AuthenticationFailed;
 	}
 	
 	void OnDisable()
 	{	
 		GPGManager.authenticationSucceededEvent -= AuthenticationSucceeded;
+		GPGManager.authenticationFailedEvent -= AuthenticationFailed;
 	}
 	
 	private void AuthenticationFailed(string e)

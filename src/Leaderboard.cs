@@ -172,7 +172,7 @@ public class Leaderboard : MonoBehaviour {
         {
             // An average needs at least two scores and a positive sum; otherwise it is zero.
             if (SumOfAllScores() <= 0 || ScoresCount() <= 1) { _averageScore = 0f; } else
-            _averageScore = SumOfAllScores() / ScoresCount();
+            _averageScore = (float)SumOfAllScores() / ScoresCount();
 
         }
         return _averageScore.Value;
@@ -182,7 +182,7 @@ public class Leaderboard : MonoBehaviour {
     {
         if (sumOfAllScoresSession == 0 || totalScoresSubmittedSession <= 1) { return 0; }
 
-        return sumOfAllScoresSession / totalScoresSubmittedSession;
+        return (float)sumOfAllScoresSession / totalScoresSubmittedSession;
             
     }
 
@@ -221,16 +221,19 @@ public class Leaderboard : MonoBehaviour {
 	{
         if (_bestScore == null)
 		{
-            // Starts at 0 and only larger values replace it, so with no scores, or only negative
-            // ones, the best is 0. The prefs value is merged first so it counts.
+            // Starts at 0 and only better values replace it, so with no scores the best is 0, and
+            // with LargerIsBetter and only negative ones too. With SmallerIsBetter the newest score
+            // is the first to compare. The prefs value is merged first so it counts.
             UpdateOldBestScore();
             _bestScore = 0;
 
             List<int> scores = Scores();
+            if (ordering == Ordering.SmallerIsBetter && scores.Count > 0)
+                _bestScore = scores[0];
 
 			foreach(int score in scores)
 			{
-                if (score > _bestScore)
+                if (ordering == Ordering.SmallerIsBetter ? score < _bestScore : score > _bestScore)
 				{
                     _bestScore = score;
 				}
@@ -269,7 +272,7 @@ public class Leaderboard : MonoBehaviour {
 
     public virtual void SubmitScore(int s)
 	{
-		if(s <= minLimit && s >= maxLimit) { return; }
+		if(s < minLimit || s > maxLimit) { return; }
 
         if (onBeforeSubmitScore != null)
             onBeforeSubmitScore(this);

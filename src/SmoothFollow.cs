@@ -56,7 +56,7 @@ public class SmoothFollow : MonoBehaviour {
 		if (anchor == Anchor.BottomCenter)
 			_targetPosition = new Vector3 (target.position.x, cameraHeight / 2 + target.position.y, transform.position.z);
 		else if (anchor == Anchor.TopCenter)
-			_targetPosition = new Vector3 (target.position.x, cameraHeight / 2 - target.position.y, transform.position.z);
+			_targetPosition = new Vector3 (target.position.x, target.position.y - cameraHeight / 2, transform.position.z);
 		else
 			_targetPosition = new Vector3 (target.position.x, target.position.y, transform.position.z);
 

@@ -106,7 +106,7 @@ public class SocialManager: Manager<SocialManager> {
 
 	public void ShareDialog(){
 		// The banner is hidden so it stays out of the screenshot. It is shown again once the
-		// capture completes.
+		// capture completes, or at once when no screenshot is taken.
 		AdManager.instance.HideBanner ();
 
 		if (takeScreenShot)
@@ -116,6 +116,10 @@ public class SocialManager: Manager<SocialManager> {
 			EtceteraAndroid.shareWithNativeShareIntent(Message(), bundleName, "Share with...", imagePath);
 			
 		}));
+		else {
+			AdManager.instance.ShowBanner();
+			EtceteraAndroid.shareWithNativeShareIntent(Message(), bundleName, "Share with...", null);
+		}
 	}
 
 	public void Share(){

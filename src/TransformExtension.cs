@@ -18,18 +18,15 @@ public static class TransformExtension {
 	}
 	
 	public static void SetLocalRotationX(this Transform transform, float x) {
-		// Passes quaternion components, not Euler angles, for the kept axes, and writes world
-		// rotation.
-		transform.eulerAngles = new Vector3(x, transform.rotation.y, transform.rotation.z);
+		transform.localEulerAngles = new Vector3(x, transform.localEulerAngles.y, transform.localEulerAngles.z);
 	}
 	
 	public static void SetLocalRotationZ(this Transform transform, float z) {
-		// The y and x values here are quaternion components, not degrees, so those axes may shift.
-		transform.eulerAngles = new Vector3(transform.rotation.x, transform.rotation.y, z);
+		transform.localEulerAngles = new Vector3(transform.localEulerAngles.x, transform.localEulerAngles.y, z);
 	}
 	
 	public static void SetRotationZ(this Transform transform, float z) {
-		transform.eulerAngles = new Vector3(transform.rotation.x, transform.rotation.y, z);
+		transform.eulerAngles = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, z);
 	}
 	
 	public static void SetLocalX(this Transform transform, float v) {

@@ -8,6 +8,7 @@ public class UILevelActivate : MonoBehaviour {
     void OnEnable()
     {
         Level.onChanged += OnChanged;
+        OnChanged(Level.current);
     }
 
     void OnDisable()

@@ -1,6 +1,6 @@
-// Stand-in for the Google Play Games plug-in: a local player who signs in at once, best scores kept per
-// leaderboard, achievement state kept per id, all in memory; events fire synchronously and each call
-// prints one "[PlayGames]" line of what the device would show.
+// Stand-in for the Google Play Games plug-in: a local player who signs in at once when online, best
+// scores kept per leaderboard, achievement state kept per id, all in memory; events fire synchronously
+// and each call prints one "[PlayGames]" line of what the device would show.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,6 +37,7 @@ public class GPGAchievementMetadata
 public static class GPGManager
 {
 	public static event Action<string> authenticationSucceededEvent;
+	public static event Action<string> authenticationFailedEvent;
 	public static event Action userSignedOutEvent;
 	public static event Action<List<GPGScore>> loadScoresSucceededEvent;
 	public static event Action<string, Dictionary<string, object>> submitScoreSucceededEvent;
@@ -44,6 +45,7 @@ public static class GPGManager
 	public static event Action<string, bool> unlockAchievementSucceededEvent;
 
 	internal static void OnAuthenticated(string playerId) { if (authenticationSucceededEvent != null) authenticationSucceededEvent(playerId); }
+	internal static void OnAuthenticationFailed(string error) { if (authenticationFailedEvent != null) authenticationFailedEvent(error); }
 	internal static void OnSignedOut() { if (userSignedOutEvent != null) userSignedOutEvent(); }
 	internal static void OnScoresLoaded(List<GPGScore> scores) { if (loadScoresSucceededEvent != null) loadScoresSucceededEvent(scores); }
 	internal static void OnScoreSubmitted(string id, Dictionary<string, object> report) { if (submitScoreSucceededEvent != null) submitScoreSucceededEvent(id, report); }
@@ -79,6 +81,12 @@ public static class PlayGameServices
 
 	public static void authenticate()
 	{
+		if (Application.internetReachability == NetworkReachability.NotReachable)
+		{
+			Log("sign-in failed: no network");
+			GPGManager.OnAuthenticationFailed("no network");
+			return;
+		}
 		signedIn = true;
 		Log("signed in as " + PlayerName);
 		GPGManager.OnAuthenticated(PlayerId);

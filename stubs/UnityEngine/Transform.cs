@@ -41,6 +41,7 @@ namespace UnityEngine {
 			set { localRotation = (object)parentInternal == null ? value : Quaternion.Inverse(parentInternal.rotation) * value; }
 		}
 		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
 		public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
 			position += relativeTo == Space.World ? translation : rotation * translation;

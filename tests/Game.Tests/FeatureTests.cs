@@ -64,7 +64,7 @@ public class FeatureTests : GameTest
 		Assert.Equal("Ann & Bo", (string)row["value"]);
 	}
 
-	/// <summary>Job 12: the SFX button toggles and keeps Options.SFX, swaps its labels, and the round's sounds play only with SFX on.</summary>
+	/// <summary>Job 12: the SFX button toggles and keeps Options.SFX, swaps its labels, and the round's sounds play only with SFX on; the milestone sound plays on reaching the last score.</summary>
 	[Fact]
 	public void SfxOptionTogglesKeepsAndGatesTheSounds()
 	{
@@ -88,6 +88,10 @@ public class FeatureTests : GameTest
 		Assert.Contains("[audio] play MilestoneSound", log);
 		Assert.Contains("[audio] play DieSound", log);
 		Assert.True(Options.Get(Options.Option.SFX));
+		Level.current.leaderboard.SaveScore(9);
+		Level.current.leaderboard.SaveScore(1);
+		Round("Retry");
+		Assert.Contains("[audio] play MilestoneSound", Fresh());
 	}
 
 	/// <summary>Job 13: the kept theme colours the themed widgets, a new best flashes the themes and ends on the one before, the Theme button moves on and is kept.</summary>
@@ -118,7 +122,7 @@ public class FeatureTests : GameTest
 		Assert.Equal(2, ObscuredPlayerPrefs.GetInt("ThemeManager.Theme", -1));
 	}
 
-	/// <summary>Job 14: Share hides the banner, writes the screenshot, opens the share intent with the built message, shows the banner again.</summary>
+	/// <summary>Job 14: Share hides the banner, writes the screenshot, opens the share intent with the built message, shows the banner again; without a screenshot it shares at once.</summary>
 	[Fact]
 	public void ShareTakesAScreenshotAndSharesTheScoreMessage()
 	{
@@ -136,6 +140,10 @@ public class FeatureTests : GameTest
 		Assert.True(File.Exists(shot));
 		Assert.True(AdMob.isBannerVisible);
 		File.Delete(shot);
+		Get<SocialManager>("SocialManager").takeScreenShot = false;
+		Run("tap Share");
+		Assert.Contains("share sheet", Fresh());
+		Assert.True(AdMob.isBannerVisible);
 	}
 
 	/// <summary>Job 15: the start screen, game-over and Like events reach the collector with the unique id, which the next start reuses.</summary>
@@ -208,7 +216,7 @@ public class FeatureTests : GameTest
 		}
 	}
 
-	/// <summary>Job 18: Camera2D and FixedCameraWidth size the camera from the screen, Camera2D anchors it, Root2D anchors the ground, SmoothFollow follows the player.</summary>
+	/// <summary>Job 18: Camera2D and FixedCameraWidth size the camera from the screen, Camera2D anchors it, Root2D anchors the ground, SmoothFollow follows the player, centred or at its top edge.</summary>
 	[Fact]
 	public void CameraRigSizesAnchorsAndFollows()
 	{
@@ -234,6 +242,9 @@ public class FeatureTests : GameTest
 		Run("wait 1.5");
 		Assert.Equal(player.y, rig.transform.position.y, 2);
 		Assert.Equal(player.x, rig.transform.position.x, 2);
+		Get<SmoothFollow>("Camera2D").anchor = SmoothFollow.Anchor.TopCenter;
+		Run("wait 1.5");
+		Assert.Equal(player.y - cam.orthographicSize, rig.transform.position.y, 2);
 	}
 
 	/// <summary>Job 19: InputManager raises press once, hover every frame and release once for touches and the mouse, and tracks cursorPosition.</summary>
@@ -286,8 +297,15 @@ public class FeatureTests : GameTest
 		star.SetLocalScaleX(-1);
 		star.SetLocalScaleY(2);
 		Assert.True(star.localScale == new Vector3(-1, 2, 1));
+		star.eulerAngles = new Vector3(20, 30, 0);
 		star.SetRotationZ(90);
-		Assert.Equal(90, star.eulerAngles.z, 3);
+		Assert.Equal("(20.0, 30.0, 90.0)", star.eulerAngles.ToString());
+		Transform arm = new GameObject("Arm").transform;
+		arm.parent = star;
+		arm.localEulerAngles = new Vector3(10, 40, 50);
+		arm.SetLocalRotationX(15);
+		arm.SetLocalRotationZ(25);
+		Assert.Equal("(15.0, 40.0, 25.0)", arm.localEulerAngles.ToString());
 		Find("Sounds").SetActiveChildrenRecursively(false);
 		Assert.Null(Host.Find("StarSound"));
 		Find("Sounds").SetActiveChildrenRecursively(true);

@@ -48,7 +48,7 @@ public class PlayTests : GameTest
 		return p;
 	}
 
-	/// <summary>Job 2: picking a mode marks and names it; Play loads the scene with that mode's settings.</summary>
+	/// <summary>Job 2: picking a mode marks and names it, and a mark enabled later shows it; Play loads the scene with that mode's settings.</summary>
 	[Fact]
 	public void ChoosingAModeLoadsItWithItsSettings()
 	{
@@ -58,6 +58,11 @@ public class PlayTests : GameTest
 		Assert.Equal("King", Text("LevelName"));
 		Assert.True(Shown("King Selected"));
 		Assert.False(Shown("Classic Selected"));
+		UILevelActivate kingMark = Get<UILevelActivate>("King");
+		kingMark.enabled = false;
+		kingMark.target.SetActive(false);
+		kingMark.enabled = true;
+		Assert.True(Shown("King Selected"));
 		Run("tap Play", "wait 0.3");
 		Assert.True(Level.current.isLoaded);
 		Assert.True(Shown("HelpWindow") && Shown("GameWindow"));
@@ -168,7 +173,7 @@ public class PlayTests : GameTest
 		Assert.Equal("Last 0", Text("LastScore"));
 	}
 
-	/// <summary>Job 5: a best made signed out waits as pending, goes up on sign-in, and a higher service best comes down.</summary>
+	/// <summary>Job 5: a best made signed out waits as pending through a failed sign-in, goes up on sign-in, and a higher service best comes down.</summary>
 	[Fact]
 	public void ScoresKeepHistoryAndSyncWithTheLeaderboardOnSignIn()
 	{
@@ -182,6 +187,13 @@ public class PlayTests : GameTest
 		Assert.True(board.isPending());
 		Assert.Equal(new List<int> { 1 }, ObscuredPlayerPrefs.GetIntList(ClassicScores));
 		Assert.Equal(0, Count("score 1 submitted"));
+		int failed = 0;
+		GameServicesManager.AuthenticationFailedHandler onFailed = () => failed++;
+		GameServicesManager.onAuthenticationFailed += onFailed;
+		Run("offline", "tap Leaderboards", "online");
+		GameServicesManager.onAuthenticationFailed -= onFailed;
+		Assert.Equal(1, failed);
+		Assert.True(board.isPending());
 		Run("tap Leaderboards");
 		Assert.True(PlayGameServices.isSignedIn());
 		Assert.Contains("score 1 submitted to CgkI_samplegame_classic (best 7)", console.ToString());
@@ -341,7 +353,7 @@ public class PlayTests : GameTest
 		Assert.Equal(1, pack.granted);
 	}
 
-	/// <summary>Rule: a leaderboard keeps its history newest first with best, last, sum, average, count and decimals; SmallerIsBetter takes a lower score as best.</summary>
+	/// <summary>Rule: a leaderboard keeps its history newest first with best, last, sum, average, count and decimals, rejects a score past its limit; SmallerIsBetter takes the lowest score as best.</summary>
 	[Fact]
 	public void LeaderboardHistoryAndFormat()
 	{
@@ -358,6 +370,7 @@ public class PlayTests : GameTest
 		Assert.Equal(10, dash.BestScore());
 		Assert.Equal(15, dash.SumOfAllScores());
 		Assert.Equal(5f, dash.AverageScore());
+		dash.SubmitScore(dash.maxLimit + 1);
 		Assert.Equal(3, dash.ScoresCount());
 		Assert.False(dash.isBestScore);
 		dash.decimalPlaces = 2;
@@ -370,10 +383,12 @@ public class PlayTests : GameTest
 		big.SetScore(7);
 		big.SubmitScore();
 		Assert.False(big.isBestScore);
-		big.SetScore(3);
+		Assert.Equal(4, big.BestScore());
+		big.SetScore(2);
 		big.SubmitScore();
 		Assert.True(big.isBestScore);
-		Assert.Equal(5f, big.AverageSessionScore());
+		Assert.Equal(4.5f, big.AverageSessionScore());
+		Assert.Equal(13f / 3, big.AverageScore());
 	}
 
 	/// <summary>Rule: the single-mode version's best ("scoreManager.bestScore") joins the first mode's history only.</summary>
