@@ -80,7 +80,8 @@ public class AchievementManager : Manager<AchievementManager>
 		
 		Achievement achievement = AchievementFromId(id);
 		
-		UnlockAchievementSucceeded(achievement);
+		// An id without a collected achievement, such as a disabled one, is skipped.
+		if (achievement != null) UnlockAchievementSucceeded(achievement);
 	}
 	
 	/// <summary>

@@ -89,14 +89,14 @@ public sealed class AdManager : Manager<AdManager>
             timeSinceLastInterstitial = 0;
         }
 
-        if (removeAds)
-        {
-            SetAdsRemoved(true);
-        }
-
         foreach (AdManagerHandler h in handlers)
         {
             h.Init();
+        }
+
+        if (removeAds)
+        {
+            SetAdsRemoved(true);
         }
 
         if (showBannerOnStart)
@@ -486,13 +486,13 @@ public sealed class AdManager : Manager<AdManager>
 
     /// <summary>
     /// Pause and back-key shows bypass pacing and leave the counters untouched. The first flagged
-    /// handler with a cached ad shows.
+    /// handler with a cached ad shows, on the return to the foreground.
     /// </summary>
     void OnApplicationPause(bool pauseStatus)
     {
         foreach(AdManagerHandler h in handlers)
         {
-            if (h.showInterstitialOnApplicationPause && h.HasCachedInterstitial())
+            if (!pauseStatus && h.showInterstitialOnApplicationPause && h.HasCachedInterstitial())
             {
                 h.ShowInterstitial();
                 break;

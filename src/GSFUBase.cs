@@ -89,7 +89,7 @@ public class GSFUBase : MonoBehaviour
 			if (elapsedTime >= maxWaitTime)
 			{
 				OnLoadDataFailed("Max wait time reached, connection aborted.");
-				break;
+				yield break;
 			}
 			yield return null;
 		}
@@ -189,7 +189,7 @@ public class GSFUBase : MonoBehaviour
 			if (elapsedTime >= this.maxWaitTime)
 			{
 				this.OnSendDataFailed("Max wait time reached, connection aborted.");
-				break;
+				yield break;
 			}
 			yield return null;
 		}
@@ -217,6 +217,8 @@ public class GSFUBase : MonoBehaviour
 			
 			yield break;
 		}
+
+		this.OnSendDataFailed("Data error: unexpected response: " + response);
 	}
 	
 	public void OnSendDataFailed(string e)

@@ -91,11 +91,14 @@ public class GameServicesLeaderboard : Leaderboard
 	}
 	
 	/// <summary>
-	/// leaderboardId is not compared, so every subscribed leaderboard clears its own Pending flag
-	/// on any submit success.
+	/// Only the leaderboard the score was submitted to clears its Pending flag.
 	/// </summary>
 	private void submitScoreSucceededEvent(string leaderboardId, Dictionary<string,object> scoreReport)
 	{
+		if(leaderboardId != id)
+		{
+			return;
+		}
 		SetPending(false);
 		if(onScoreSubmittedSucceeded != null)
 		{
