@@ -23,8 +23,8 @@ public class AchievementManager : Manager<AchievementManager>
 	/// </summary>
 	private void LoadLocalAchievements()
 	{
-		Achievement[] anAchievement = this.GetComponentsInChildren<Achievement>(true);
-		foreach(Achievement achievement in anAchievement)
+		Achievement[] childAchievements = this.GetComponentsInChildren<Achievement>(true);
+		foreach(Achievement achievement in childAchievements)
 		{
 			// activeSelf ignores parents, so an achievement under an inactive parent is still
 			// added.

@@ -46,22 +46,22 @@ public class AdBannerFrameRateThreshold : MonoBehaviour
         CancelInvoke("SampleFrameRate");
 
         // The sample size is counted as frames at 60 fps, so 90 gives a check every 1.5 s.
-        float time = ((float)disableBannerFrameRateSample / (float)60);
+        float time = disableBannerFrameRateSample / 60f;
         InvokeRepeating("SampleFrameRate", time, time);
     }
 
     private float AverageFrameRate()
     {
-        float numb = 0;
+        float sum = 0;
 
         // Each sample is truncated to int, so 59.9 counts as 59. An empty list averages to NaN,
         // which never compares below the threshold, so it counts as valid.
         foreach (int f in frames)
         {
-            numb += f;
+            sum += f;
         }
 
-        return numb / frames.Count;
+        return sum / frames.Count;
     }
 
     private bool isValidFrameRate()

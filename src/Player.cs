@@ -79,21 +79,21 @@ public class Player : Singleton<Player>
             // one on both axes, it is redrawn in the opposite vertical half.
             float minDist = 80;
             Vector3 starPos = other.transform.localPosition;
-            Vector3 trans3V = new Vector2(Random.Range(-340, 340), Random.Range(-300, 300));
+            Vector3 newStarPos = new Vector2(Random.Range(-340, 340), Random.Range(-300, 300));
 
-            if (trans3V.x < (starPos.x + minDist) && trans3V.x > (starPos.x - minDist) && trans3V.y < (starPos.y + minDist) && trans3V.y > (starPos.y - minDist))
+            if (newStarPos.x < (starPos.x + minDist) && newStarPos.x > (starPos.x - minDist) && newStarPos.y < (starPos.y + minDist) && newStarPos.y > (starPos.y - minDist))
             {
                 if (starPos.y <= 0)
                 {
-                    trans3V = new Vector2(Random.Range(-340, 340), Random.Range(minDist, 300));
+                    newStarPos = new Vector2(Random.Range(-340, 340), Random.Range(minDist, 300));
                 }
                 else if (starPos.y >= 0)
                 {
-                    trans3V = new Vector2(Random.Range(-340, 340), Random.Range(-minDist, -300));
+                    newStarPos = new Vector2(Random.Range(-340, 340), Random.Range(-minDist, -300));
                 }
             }
 
-            other.transform.localPosition = trans3V;
+            other.transform.localPosition = newStarPos;
         }
     }
 }

@@ -96,37 +96,37 @@ public class PlayerInput : MonoBehaviour {
     {
         // These are the field bounds minus half the sprite, using integer division. Clamping puts
         // obj 1 unit inside them.
-        int h = 330 - sprite.height / 2;
-        int l = -330 + sprite.height / 2;
-        int w = -370 + sprite.width / 2;
-        int r = 370 - sprite.width / 2;
+        int top = 330 - sprite.height / 2;
+        int bottom = -330 + sprite.height / 2;
+        int left = -370 + sprite.width / 2;
+        int right = 370 - sprite.width / 2;
 
-        if (obj.transform.localPosition.y < l)
+        if (obj.transform.localPosition.y < bottom)
         {
-            obj.transform.SetLocalY(l+1);
+            obj.transform.SetLocalY(bottom+1);
 
             // Re-basing the offset on the clamped axis lets obj follow as soon as the finger turns
             // back, without retracing the distance dragged past the edge.
             UpdateOffsetY();
         }
 
-        if (obj.transform.localPosition.y > h)
+        if (obj.transform.localPosition.y > top)
         {
-            obj.transform.SetLocalY(h-1);
+            obj.transform.SetLocalY(top-1);
             
             UpdateOffsetY();
         }
 
-        if (obj.transform.localPosition.x < w)
+        if (obj.transform.localPosition.x < left)
         {
-            obj.transform.SetLocalX(w+1);
+            obj.transform.SetLocalX(left+1);
             
             UpdateOffsetX();
         }
 
-        if (obj.transform.localPosition.x > r)
+        if (obj.transform.localPosition.x > right)
         {
-            obj.transform.SetLocalX(r-1);
+            obj.transform.SetLocalX(right-1);
             
             UpdateOffsetX();
         }
