@@ -125,7 +125,7 @@ public class Leaderboard : MonoBehaviour {
     {
         if (decimalPlaces >= 1)
         {
-            int d = 1 * 10;
+            int d = 10;
 
             for (int i = 1; i < decimalPlaces; i++)
             {

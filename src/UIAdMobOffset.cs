@@ -53,9 +53,7 @@ public class UIAdMobOffset : MonoBehaviour
 
         if (AdManager.isBannerShowing)
         {
-            float y = GetBannerOffset() ;
-            
-            target.SetLocalY(y);
+            target.SetLocalY(GetBannerOffset());
         }
         else
         {
@@ -80,8 +78,6 @@ public class UIAdMobOffset : MonoBehaviour
         // UI height gives 720 / 12.8 = 56.25. A height of 0 gives 0.
         float sRatio = sHeight / height;
 
-        float offset = uiHeight / sRatio;
-       
-        return offset;
+        return uiHeight / sRatio;
     }
 }
