@@ -37,7 +37,7 @@ public class FeatureTests : GameTest
 		File.WriteAllText(rowsPath, rows.ToJsonString());
 	}
 
-	/// <summary>Job 11: remote rows reach ObscuredPlayerPrefs, every reader re-reads them on a reload, SaveData stores a row.</summary>
+	/// <summary>Remote rows reach ObscuredPlayerPrefs, every reader re-reads them on a reload, SaveData stores a row.</summary>
 	[Fact]
 	public void RemoteSettingsReachTheirReadersAndSaveDataStoresARow()
 	{
@@ -64,7 +64,7 @@ public class FeatureTests : GameTest
 		Assert.Equal("Ann & Bo", (string)row["value"]);
 	}
 
-	/// <summary>Job 12: the SFX button toggles and keeps Options.SFX, swaps its labels, and the round's sounds play only with SFX on; the milestone sound plays on reaching the last score.</summary>
+	/// <summary>The SFX button toggles and keeps Options.SFX, swaps its labels, and the round's sounds play only with SFX on; the milestone sound plays on reaching the last score.</summary>
 	[Fact]
 	public void SfxOptionTogglesKeepsAndGatesTheSounds()
 	{
@@ -94,7 +94,7 @@ public class FeatureTests : GameTest
 		Assert.Contains("[audio] play MilestoneSound", Fresh());
 	}
 
-	/// <summary>Job 13: the kept theme colours the themed widgets, a new best flashes the themes and ends on the one before, the Theme button moves on and is kept.</summary>
+	/// <summary>The kept theme colours the themed widgets, a new best flashes the themes and ends on the one before, the Theme button moves on and is kept.</summary>
 	[Fact]
 	public void ThemesAreKeptToggledAndFlashedOnANewBest()
 	{
@@ -122,7 +122,7 @@ public class FeatureTests : GameTest
 		Assert.Equal(2, ObscuredPlayerPrefs.GetInt("ThemeManager.Theme", -1));
 	}
 
-	/// <summary>Job 14: Share hides the banner, writes the screenshot, opens the share intent with the built message, shows the banner again; without a screenshot it shares at once.</summary>
+	/// <summary>Share hides the banner, writes the screenshot, opens the share intent with the built message, shows the banner again; without a screenshot it shares at once.</summary>
 	[Fact]
 	public void ShareTakesAScreenshotAndSharesTheScoreMessage()
 	{
@@ -146,7 +146,7 @@ public class FeatureTests : GameTest
 		Assert.True(AdMob.isBannerVisible);
 	}
 
-	/// <summary>Job 15: the start screen, game-over and Like events reach the collector with the unique id, which the next start reuses.</summary>
+	/// <summary>The start screen, game-over and Like events reach the collector with the unique id, which the next start reuses.</summary>
 	[Fact]
 	public void AnalyticsHitsReachTheCollectorWithTheKeptUniqueId()
 	{
@@ -166,7 +166,7 @@ public class FeatureTests : GameTest
 		Assert.Contains("cd=Start Menu ec= ea= cid=" + id, log);
 	}
 
-	/// <summary>Job 16: the language popup lists the known languages and a tap switches Localization.language.</summary>
+	/// <summary>The language popup lists the known languages and a tap switches Localization.language.</summary>
 	[Fact]
 	public void LanguagePopupListsAndSwitchesLanguages()
 	{
@@ -181,7 +181,7 @@ public class FeatureTests : GameTest
 		Assert.Equal("Español", Localization.language);
 	}
 
-	/// <summary>Job 17: Website opens its Android URL, OnOSActive shows its target on Android, UIWidgetPulse blinks Retry when its draw hits.</summary>
+	/// <summary>Website opens its Android URL, OnOSActive shows its target on Android, UIWidgetPulse blinks Retry when its draw hits.</summary>
 	[Fact]
 	public void OpenUrlOsActiveAndWidgetPulse()
 	{
@@ -216,7 +216,7 @@ public class FeatureTests : GameTest
 		}
 	}
 
-	/// <summary>Job 18: Camera2D and FixedCameraWidth size the camera from the screen, Camera2D anchors it, Root2D anchors the ground, SmoothFollow follows the player, centred or at its top edge.</summary>
+	/// <summary>Camera2D and FixedCameraWidth size the camera from the screen, Camera2D anchors it, Root2D anchors the ground, SmoothFollow follows the player, centred or at its top edge.</summary>
 	[Fact]
 	public void CameraRigSizesAnchorsAndFollows()
 	{
@@ -247,7 +247,7 @@ public class FeatureTests : GameTest
 		Assert.Equal(player.y - cam.orthographicSize, rig.transform.position.y, 2);
 	}
 
-	/// <summary>Job 19: InputManager raises press once, hover every frame and release once for touches and the mouse, and tracks cursorPosition.</summary>
+	/// <summary>InputManager raises press once, hover every frame and release once for touches and the mouse, and tracks cursorPosition.</summary>
 	[Fact]
 	public void InputManagerRaisesPressHoverReleaseAndTracksTheCursor()
 	{
@@ -281,7 +281,7 @@ public class FeatureTests : GameTest
 		}
 	}
 
-	/// <summary>Job 20: the helpers the game's scripts use, on the scene's objects.</summary>
+	/// <summary>The helpers the game's scripts use, on the scene's objects.</summary>
 	[Fact]
 	public void HelpersForTheGameScripts()
 	{
@@ -370,7 +370,7 @@ public class FeatureTests : GameTest
 		Assert.Same(Get<Player>("Player"), Player.instance);
 	}
 
-	/// <summary>Rule: ObscuredPlayerPrefs parses remote text with fallbacks, stores values obscured, and HasBeenFalse sticks after a false.</summary>
+	/// <summary>ObscuredPlayerPrefs parses remote text with fallbacks, stores values obscured, and HasBeenFalse sticks after a false.</summary>
 	[Fact]
 	public void ObscuredPrefsParseFallBackObscureAndRememberFalse()
 	{
@@ -394,7 +394,7 @@ public class FeatureTests : GameTest
 		Assert.True(ObscuredPlayerPrefs.HasBeenFalse("ENABLE_REVIEW_TO_ACTIVATE"));
 	}
 
-	/// <summary>Rule: a refused connection, unparsable JSON and "Incorrect Password." each raise onLoadDataFailed and leave the settings untouched.</summary>
+	/// <summary>A refused connection, unparsable JSON and "Incorrect Password." each raise onLoadDataFailed and leave the settings untouched.</summary>
 	[Fact]
 	public void RemoteSettingsFailuresAreReportedAndChangeNothing()
 	{
@@ -439,7 +439,7 @@ public class FeatureTests : GameTest
 		}
 	}
 
-	/// <summary>Rule: every option has its default (all on but AdsRemoved) and Toggle flips the kept value.</summary>
+	/// <summary>Every option has its default (all on but AdsRemoved) and Toggle flips the kept value.</summary>
 	[Fact]
 	public void OptionsDefaultAndToggle()
 	{
@@ -456,7 +456,7 @@ public class FeatureTests : GameTest
 		}
 	}
 
-	/// <summary>Rule: GameSettings gives each mode its star, enemy count, enemy speed and speed-up, and player size.</summary>
+	/// <summary>GameSettings gives each mode its star, enemy count, enemy speed and speed-up, and player size.</summary>
 	[Theory]
 	[InlineData("Classic", false, 4, 1f, 0.2f, 64)]
 	[InlineData("Dash", false, 4, 1f, 0.5f, 64)]

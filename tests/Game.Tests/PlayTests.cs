@@ -48,7 +48,7 @@ public class PlayTests : GameTest
 		return p;
 	}
 
-	/// <summary>Job 2: picking a mode marks and names it, and a mark enabled later shows it; Play loads the scene with that mode's settings.</summary>
+	/// <summary>Picking a mode marks and names it, and a mark enabled later shows it; Play loads the scene with that mode's settings.</summary>
 	[Fact]
 	public void ChoosingAModeLoadsItWithItsSettings()
 	{
@@ -83,7 +83,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0.22f, Get<Enemy>("Enemy1").speedX, 3);
 	}
 
-	/// <summary>Job 3: a round from the first press through drags, a star and an enemy hit to the menu.</summary>
+	/// <summary>A round from the first press through drags, a star and an enemy hit to the menu.</summary>
 	[Fact]
 	public void ARoundPlaysFromFirstPressToTheMenu()
 	{
@@ -123,7 +123,7 @@ public class PlayTests : GameTest
 		Assert.True(Shown("NoNewBest") && !Shown("NewBest"));
 	}
 
-	/// <summary>Job 3: in Death Star the player dies 3 s after the last star taken.</summary>
+	/// <summary>In Death Star the player dies 3 s after the last star taken.</summary>
 	[Fact]
 	public void DeathStarKillsThreeSecondsAfterTheLastPickup()
 	{
@@ -142,7 +142,7 @@ public class PlayTests : GameTest
 		Assert.True(Level.current.isGameOver);
 	}
 
-	/// <summary>Job 4: Countdown's clock runs while playing, shows on bar and label, and ends the round.</summary>
+	/// <summary>Countdown's clock runs while playing, shows on bar and label, and ends the round.</summary>
 	[Fact]
 	public void CountdownRunsOutAndEndsTheRound()
 	{
@@ -173,7 +173,7 @@ public class PlayTests : GameTest
 		Assert.Equal("Last 0", Text("LastScore"));
 	}
 
-	/// <summary>Job 5: a best made signed out waits as pending through a failed sign-in, goes up on sign-in, and a higher service best comes down.</summary>
+	/// <summary>A best made signed out waits as pending through a failed sign-in, goes up on sign-in, and a higher service best comes down.</summary>
 	[Fact]
 	public void ScoresKeepHistoryAndSyncWithTheLeaderboardOnSignIn()
 	{
@@ -204,7 +204,7 @@ public class PlayTests : GameTest
 		Assert.Contains("all leaderboards shown (1 with a score)", console.ToString());
 	}
 
-	/// <summary>Job 6: achievements come from the service at sign-in, from play, from games played and from a button.</summary>
+	/// <summary>Achievements come from the service at sign-in, from play, from games played and from a button.</summary>
 	[Fact]
 	public void AchievementsUnlockFromServicePlayAndButton()
 	{
@@ -231,7 +231,7 @@ public class PlayTests : GameTest
 		Assert.Contains("achievements shown (5 unlocked)", console.ToString());
 	}
 
-	/// <summary>Job 7: the pause button, Escape and going to the background pause play; Resume resumes; Escape twice quits.</summary>
+	/// <summary>The pause button, Escape and going to the background pause play; Resume resumes; Escape twice quits.</summary>
 	[Fact]
 	public void PauseResumeAndBackKey()
 	{
@@ -259,7 +259,7 @@ public class PlayTests : GameTest
 		Assert.True(Engine.quitRequested);
 	}
 
-	/// <summary>Job 8: no banner offline; the menu banner, its offset and close button, paced interstitials after rounds, back-key, app-pause and more-apps ads.</summary>
+	/// <summary>No banner offline; the menu banner, its offset and close button, paced interstitials after rounds, back-key, app-pause and more-apps ads.</summary>
 	[Fact]
 	public void AdsShowInTheMenuAfterRoundsAndOnBackAndPause()
 	{
@@ -298,7 +298,7 @@ public class PlayTests : GameTest
 		Assert.True(Shown("InterstitialShown") && !Shown("NoInterstitial"));
 	}
 
-	/// <summary>Job 9: a new best after enough games asks for a review; the review button asks too; Yes marks reviewed 2 s after the store opens.</summary>
+	/// <summary>A new best after enough games asks for a review; the review button asks too; Yes marks reviewed 2 s after the store opens.</summary>
 	[Fact]
 	public void ReviewPromptAfterABestAndFromTheButton()
 	{
@@ -325,7 +325,7 @@ public class PlayTests : GameTest
 		Assert.False(Shown("Review"));
 	}
 
-	/// <summary>Job 10: the purchase button gets an unpaid answer; an owned remove-ads product comes back from inventory and removes the banner and interstitials; restore grants owned products.</summary>
+	/// <summary>The purchase button gets an unpaid answer; an owned remove-ads product comes back from inventory and removes the banner and interstitials; restore grants owned products.</summary>
 	[Fact]
 	public void PurchasesAreUnpaidAndOwnedOnesComeBack()
 	{
@@ -353,7 +353,7 @@ public class PlayTests : GameTest
 		Assert.Equal(1, pack.granted);
 	}
 
-	/// <summary>Rule: a leaderboard keeps its history newest first with best, last, sum, average, count and decimals, rejects a score past its limit; SmallerIsBetter takes the lowest score as best.</summary>
+	/// <summary>A leaderboard keeps its history newest first with best, last, sum, average, count and decimals, rejects a score past its limit; SmallerIsBetter takes the lowest score as best.</summary>
 	[Fact]
 	public void LeaderboardHistoryAndFormat()
 	{
@@ -391,7 +391,7 @@ public class PlayTests : GameTest
 		Assert.Equal(13f / 3, big.AverageScore());
 	}
 
-	/// <summary>Rule: the single-mode version's best ("scoreManager.bestScore") joins the first mode's history only.</summary>
+	/// <summary>The single-mode version's best ("scoreManager.bestScore") joins the first mode's history only.</summary>
 	[Fact]
 	public void LegacyBestJoinsTheFirstMode()
 	{
@@ -404,7 +404,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0, Get<Leaderboard>("Level Dash").BestScore());
 	}
 
-	/// <summary>Rule: the level clock counts only at full speed while playing, a zero limit never ends a round, percentages are of the limit.</summary>
+	/// <summary>The level clock counts only at full speed while playing, a zero limit never ends a round, percentages are of the limit.</summary>
 	[Fact]
 	public void LevelTimeLimitRules()
 	{
@@ -430,7 +430,7 @@ public class PlayTests : GameTest
 		Assert.True(classic.isPlaying);
 	}
 
-	/// <summary>Rule: interstitial pacing by request count, min and max timers and cache frequency; nothing offline or with ads removed.</summary>
+	/// <summary>Interstitial pacing by request count, min and max timers and cache frequency; nothing offline or with ads removed.</summary>
 	[Fact]
 	public void InterstitialPacing()
 	{
@@ -475,7 +475,7 @@ public class PlayTests : GameTest
 		Assert.Equal(2, Count("[AdMob] interstitial requested"));
 	}
 
-	/// <summary>Rule: the next interstitial goes to the cached, enabled handler of highest priority, then fewer shows, then list order.</summary>
+	/// <summary>The next interstitial goes to the cached, enabled handler of highest priority, then fewer shows, then list order.</summary>
 	[Fact]
 	public void InterstitialHandlerChoice()
 	{
@@ -501,7 +501,7 @@ public class PlayTests : GameTest
 		Assert.Null(ads.GetNextInterstitialHandler());
 	}
 
-	/// <summary>Rule: the review prompt's conditions and counters.</summary>
+	/// <summary>The review prompt's conditions and counters.</summary>
 	[Fact]
 	public void ReviewConditionsAndCounters()
 	{
@@ -537,7 +537,7 @@ public class PlayTests : GameTest
 		Assert.Equal(0, review.AskCount());
 	}
 
-	/// <summary>Rule: Score achievements need the exact score during play or the best at submit; DoubleScore also needs the last score.</summary>
+	/// <summary>Score achievements need the exact score during play or the best at submit; DoubleScore also needs the last score.</summary>
 	[Fact]
 	public void AchievementUnlockRules()
 	{
@@ -556,7 +556,7 @@ public class PlayTests : GameTest
 		Assert.True(Unlocked("Twice 5") && Unlocked("Score 10"));
 	}
 
-	/// <summary>Rule: billing answers unpaid for both kinds; only a failed non-consumable asks the inventory again.</summary>
+	/// <summary>Billing answers unpaid for both kinds; only a failed non-consumable asks the inventory again.</summary>
 	[Fact]
 	public void BillingAnswersUnpaid()
 	{

@@ -3,7 +3,7 @@ using Xunit;
 
 public class StartTests : GameTest
 {
-	/// <summary>Job 1: the scene loads and every start-up service runs.</summary>
+	/// <summary>The scene loads and every start-up service runs.</summary>
 	[Fact]
 	public void StartShowsLevelsSignsInLoadsSettingsAndShowsStartAd()
 	{
